@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class PlayerCompanionEntity : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+
+    public void setSprite()
+    {
+
+    }
+
+}
