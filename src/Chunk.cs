@@ -91,7 +91,7 @@ public class chunk : MonoBehaviour
 
 
                             speechBubble.GetComponent<Thought>().positive = false;
-                            randomNegativeBehaviour = Random.Range(0, manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.Count - 1);
+                            randomNegativeBehaviour = Random.Range(0, manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.Count);
                             speechBubble.GetComponent<Thought>().thoughtText = manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegativeBehaviour].negativeThought;
 
                             for (int j = 0; j <manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegativeBehaviour].L_NegativeBehaviours.Count; j++)
@@ -113,7 +113,7 @@ public class chunk : MonoBehaviour
                                 speechBubble.SetActive(true);
 
                                 speechBubble.GetComponent<Thought>().positive = true;
-                                int randomPositive = Random.Range(0, manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder.Count - 1);
+                                int randomPositive = Random.Range(0, manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder.Count);
                                 speechBubble.GetComponent<Thought>().thoughtText = manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder[randomPositive].positiveThought;
                                 manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder.RemoveAt(randomPositive);
                                 manager.GetComponent<GameManager>().nLetters += 1;

@@ -77,8 +77,7 @@ public class entity : MonoBehaviour
     {
 
 
-        // Matches the object name "player" in lower case, not the "Player" tag used elsewhere.
-        if (collision.gameObject.name == "player")
+        if (collision.tag == "Player")
         {
             speechBubbleManager.Instance.textBox.transform.position = speechBubblePos.transform.position;
             speechBubbleManager.Instance.textBox.SetActive(true);
@@ -90,7 +89,7 @@ public class entity : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.gameObject.name == "player")
+        if (collision.tag == "Player")
         {
             speechBubbleManager.Instance.textBox.SetActive(false);
         }
@@ -99,7 +98,7 @@ public class entity : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
 
-        if (collision.gameObject.name == "player")
+        if (collision.tag == "Player")
         {
            
 
