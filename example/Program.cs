@@ -41,8 +41,8 @@ public static class Host
                 for (int i = int.Parse(rest); i > 0; i--) Engine.Frame();
                 return "";
             case "click":
-                Click(rest);
-                break;
+                Engine.Frame(() => Click(rest));
+                return "";
             case "touch":
                 Engine.Touch(Player, GameObject.Find(rest));
                 break;
@@ -50,7 +50,7 @@ public static class Host
                 Engine.Leave(Player, rest);
                 break;
             case "show":
-                return Show(Engine.Objects.OrderBy(g => !g.activeInHierarchy).First(g => g.name == rest), "");
+                return Show(Engine.Objects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == rest) ?? throw new ArgumentException("nothing is named " + rest), "");
             default:
                 Engine.Frame(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
                 return "";

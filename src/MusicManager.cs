@@ -76,6 +76,7 @@ public class musicManager : MonoBehaviour
             if (source.volume <= 0)
             {
                 source.Stop();
+                yield break;
             }
             yield return new WaitForSeconds(0.01f);
         }
@@ -88,8 +89,10 @@ public class musicManager : MonoBehaviour
         lastScene = currentScene;
 
 
+        // Fades run one at a time: handleMusic fades the new clip in once this fade-out stops the
+        // source.
+        StopAllCoroutines();
         StartCoroutine(fadeMusicOut(source, fadeTime));
-        StartCoroutine(fadeMusicIn(source, fadeTime));
 
     }
 

@@ -88,13 +88,17 @@ namespace UnityEngine
         }
 
         /// <summary>One frame of 1/60 s, holding the named buttons and keys, and axes given as Name=value.</summary>
-        public static void Frame(params string[] held)
+        public static void Frame(params string[] held) => Frame(null, held);
+
+        /// <summary>A frame in which the host acts (a UI click) after Start and contacts, before Update.</summary>
+        public static void Frame(Action during, params string[] held)
         {
             Input.Hold(held);
             Time.deltaTime = Time.frame * Time.timeScale;
             Time.time += Time.deltaTime;
             StartAll();
             SendContacts();
+            during?.Invoke();
             foreach (var b in Behaviours()) if (b.started && Live(b)) Call(b, "Update");
             foreach (var r in routines.ToList()) if (!r.done && Time.time >= r.until) Step(r);
             routines.RemoveAll(r => r.done);
@@ -125,7 +129,8 @@ namespace UnityEngine
                     }
         }
 
-        // Triggers when either collider is one, else collisions; a destroyed object's contacts end.
+        // Triggers when either collider is one (Enter, then Stay in the same frame), else collisions;
+        // a destroyed object's contacts end.
         static void SendContacts()
         {
             foreach (var c in contacts.ToList())
@@ -137,10 +142,11 @@ namespace UnityEngine
                 }
                 Collider2D ca = c.a.GetComponent<Collider2D>(), cb = c.b.GetComponent<Collider2D>();
                 if (ca.isTrigger || cb.isTrigger)
-                {
-                    Send(c.a, "OnTrigger" + c.phase + "2D", cb);
-                    Send(c.b, "OnTrigger" + c.phase + "2D", ca);
-                }
+                    foreach (var phase in c.phase == "Enter" ? new[] { "Enter", "Stay" } : new[] { c.phase })
+                    {
+                        Send(c.a, "OnTrigger" + phase + "2D", cb);
+                        Send(c.b, "OnTrigger" + phase + "2D", ca);
+                    }
                 else if (c.phase != "Stay")
                 {
                     Send(c.a, "OnCollision" + c.phase + "2D", new Collision2D { gameObject = c.b });
