@@ -42,7 +42,8 @@ public class speechBubbleManager : MonoBehaviour
     void Start()
     {
         textBox = Instantiate(textBox);
-         
+        // The box is kept with the manager, which Instance keeps using in later levels.
+        DontDestroyOnLoad(textBox);
         DontDestroyOnLoad(this.gameObject);
 
     }
