@@ -56,7 +56,7 @@ public class chunk : MonoBehaviour
 
 
         // i only advances when a letter is placed, so passes over the slots repeat until
-        // minLetters are shown or the shared cap of 10 is reached.
+        // minLetters are shown, the shared cap of 10 is reached, or nothing is left to place.
         for(int i = 0; i < minLetters;)
         {
 
@@ -141,8 +141,9 @@ public class chunk : MonoBehaviour
                 }
             }
 
-            // Stops further passes once the level-wide cap is reached.
-            if (manager.GetComponent<GameManager>().nLetters >= 10)
+            // Stops further passes once the level-wide cap is reached, or once no thought or free
+            // slot is left, as no later pass could place a letter.
+            if (manager.GetComponent<GameManager>().nLetters >= 10 || manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder.Count + manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.Count == 0 || System.Array.TrueForAll(letters, letter => letter.activeSelf))
             {
                 break;
             }

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -70,6 +72,19 @@ public class JobTests
         Assert.All(letters, t => Assert.Equal(t.positive ? 0 : 3, t.choices.Count));
         var left = GameManager.GM_Instance.chosenScenario;
         Assert.Equal(2, left.L_PositiveHolder.Count + left.L_NegativeHolder.Count);
+    }
+
+    [Fact]
+    public void AScenarioWithFewerThanTenThoughtsShowsThemAllAndTheLevelRuns()
+    {
+        Scenes.Start();
+        foreach (var scenario in Find<ThoughtHolder>("GameManager").L_Scenarios)
+        {
+            scenario.L_PositiveHolder.RemoveRange(2, 4);
+            scenario.L_NegativeHolder.RemoveRange(2, 4);
+        }
+        Assert.True(Task.Run(() => Run("click MenuManager.playGame", "wait 1")).Wait(TimeSpan.FromSeconds(10)));
+        Assert.Equal(4, Letters().Length);
     }
 
     [Fact]
