@@ -13,6 +13,13 @@ public class Thought : MonoBehaviour {
     /// </summary>
     private bool hasBeenUsed = false;
 
+    /// <summary>
+    /// An Interact press seen by Update, kept for the next physics step, since a frame may have no
+    /// step to catch it.
+    /// </summary>
+    private bool interactPressed = false;
+    private bool interactInStep = false;
+
     public GameObject ThoughtBubble;
     public GameObject ChoiceBubble;
     private bool InUse = false;
@@ -35,6 +42,12 @@ public class Thought : MonoBehaviour {
 
     private void Update()
     {
+        // Kept unless a physics step in this frame has already taken the press.
+        if (Input.GetButtonDown("Interact") && !interactInStep)
+        {
+            interactPressed = true;
+        }
+
         if (InUse)
         {
             // GetButton is true on every frame the button is held, so each branch must end the
@@ -95,11 +108,18 @@ public class Thought : MonoBehaviour {
         }
     }
 
+    private void FixedUpdate()
+    {
+        // A press in this frame, or in an earlier frame that had no physics step.
+        interactInStep = interactPressed || Input.GetButtonDown("Interact");
+        interactPressed = false;
+    }
+
     private void OnTriggerStay2D(Collider2D collision)
     {
-        // OnTriggerStay2D runs every physics step, so a single Interact press is caught while the
-        // player overlaps.
-        if(collision.tag == "Player" && Input.GetButtonDown("Interact") && !hasBeenUsed)
+        // OnTriggerStay2D runs every physics step, which need not fall on the frame of a press, so
+        // the press is taken from FixedUpdate.
+        if(collision.tag == "Player" && interactInStep && !hasBeenUsed)
         {
             hasBeenUsed = true;
             manager.GetComponent<GameManager>().addToLetterAmount();

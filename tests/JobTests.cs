@@ -155,6 +155,21 @@ public class JobTests
     }
 
     [Fact]
+    public void InteractOnAFrameWithoutAPhysicsStepStillOpensTheThought()
+    {
+        // A physics step every third frame, so one of three press frames has none.
+        foreach (var lead in new[] { 0, 1, 2 })
+        {
+            Level();
+            Time.fixedDeltaTime = 0.05f;
+            Engine.Touch(GameObject.Find("Player"), Letters().First().gameObject);
+            Run(Enumerable.Repeat("", 3 + lead).ToArray());
+            Run("Interact", "", "", "");
+            Assert.NotNull(GameObject.Find("ThoughtBubble(Clone)"));
+        }
+    }
+
+    [Fact]
     public void EnergyBarFollowsTheEnergyAndTurnsSadBelowHalf()
     {
         Level();

@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly Dictionary<string, int> buildIndex = new Dictionary<string, int>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static bool building;
+        static float physicsDue;
         internal static string pendingScene;
         internal static Scene activeScene;
 
@@ -46,6 +47,8 @@ namespace UnityEngine
             pendingScene = null;
             Time.time = 0;
             Time.timeScale = 1;
+            Time.fixedDeltaTime = Time.frame;
+            physicsDue = 0;
             Input.Hold();
             Input.Hold();
             QuitRequested = false;
@@ -97,7 +100,12 @@ namespace UnityEngine
             Time.deltaTime = Time.frame * Time.timeScale;
             Time.time += Time.deltaTime;
             StartAll();
-            SendContacts();
+            // Physics steps of fixedDeltaTime, as many as the scaled time has reached: FixedUpdate, then contacts.
+            for (physicsDue += Time.deltaTime; physicsDue >= Time.fixedDeltaTime; physicsDue -= Time.fixedDeltaTime)
+            {
+                foreach (var b in Behaviours()) if (b.started && Live(b)) Call(b, "FixedUpdate");
+                SendContacts();
+            }
             during?.Invoke();
             foreach (var b in Behaviours()) if (b.started && Live(b)) Call(b, "Update");
             foreach (var r in routines.ToList()) if (!r.done && Time.time >= r.until) Step(r);
@@ -204,6 +212,8 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1;
+        /// <summary>Time between physics steps; one step a frame unless the host sets another.</summary>
+        public static float fixedDeltaTime = frame;
     }
 
     /// <summary>Buttons, keys and axes as the host holds them in the current frame.</summary>
