@@ -64,15 +64,18 @@ public class player : MonoBehaviour
 
         foreach (GameObject thought in ScenarioText)
         {
-            // Uses GM, which is only set when a GameManager exists.
-            thought.transform.GetComponent<Text>().text = GM.chosenScenario.name;
+            // Without a GameManager there is no scenario, so the text is left as it is.
+            if (GM)
+            {
+                thought.transform.GetComponent<Text>().text = GM.chosenScenario.name;
+            }
         }
 
         // Replaces the prefab reference with a scene copy, so later calls act on the copy.
         entity = Instantiate<GameObject>(this.entity);
 
 
-        switch (manager._playerAnimal)
+        switch (manager?._playerAnimal)
         {
             case GameManager.playerAnimal.dog:
 
@@ -88,8 +91,8 @@ public class player : MonoBehaviour
                 entity.GetComponent<SpriteRenderer>().sprite = HorseSprite;
                 break;
         }
-        // Falls back to "Friend" when no name was entered.
-        string playerName = manager.PlayerName == string.Empty || manager.PlayerName == null ? "Friend" : manager.PlayerName;
+        // Falls back to "Friend" when no name was entered or there is no GameManager.
+        string playerName = manager?.PlayerName == string.Empty || manager?.PlayerName == null ? "Friend" : manager.PlayerName;
 
         entity.transform.GetChild(0).transform.GetChild(0).Find("EntityThoughtBubbleText").GetComponent<Text>().text = "Don't worry, you can keep going!  You can do this," +
             " you can get through this, "+playerName+"!";
@@ -99,7 +102,7 @@ public class player : MonoBehaviour
 
         playerAnim = GetComponent<Animator>();
 
-        switch (GM._playerGender)
+        switch (GM?._playerGender)
         {
 
             case GameManager.playerGender.male:

@@ -202,6 +202,18 @@ public class JobTests
     }
 
     [Fact]
+    public void ALevelStartedWithoutAGameManagerStillHasItsCompanion()
+    {
+        Scenes.Start();
+        UnityEngine.Object.Destroy(GameObject.Find("GameManager"));
+        SceneManager.LoadScene("TalvanixGenLand");
+        Run("", "");
+        Find<player>("Player").currentEnergy = 0;
+        Run("");
+        Assert.NotNull(GameObject.Find("Companion(Clone)"));
+    }
+
+    [Fact]
     public void GoodAndBadCharactersShowTheirBubbleAndSound()
     {
         Level();
