@@ -220,6 +220,10 @@ public class player : MonoBehaviour
                 player_Grounded = true;
 
             }
+            else
+            {
+                player_Grounded = false;
+            }
         }
         else
         {
@@ -282,9 +286,9 @@ public class player : MonoBehaviour
     public void setEnergyBar()
     {
 
-        // Bar height is 90 * current / max + 52; 50 of 100 gives 97, full gives 142, and 0 gives
-        // 52 because 90 / infinity is 0.
-        energyBar.GetComponent<RectTransform>().anchoredPosition = new Vector2(energyBar.GetComponent<RectTransform>().anchoredPosition.x, (90 / (maxEnergy / currentEnergy)) + 52);
+        // Bar height is 90 * current / max + 52, with current at most 100; 50 of 100 gives 97, full
+        // gives 142, and 0 gives 52 because 90 / infinity is 0.
+        energyBar.GetComponent<RectTransform>().anchoredPosition = new Vector2(energyBar.GetComponent<RectTransform>().anchoredPosition.x, (90 / (maxEnergy / Mathf.Min(currentEnergy, 100))) + 52);
 
         if (currentEnergy < 50)
         {
@@ -296,7 +300,7 @@ public class player : MonoBehaviour
         }
 
 
-        // Caps energy at 100, after the bar has been placed from the current value.
+        // Caps energy at 100, as the bar above is placed.
         if (currentEnergy >= 100)
         {
             currentEnergy = 100;

@@ -60,13 +60,13 @@ public class RuleTests
     }
 
     [Fact]
-    public void EnergyOverAHundredIsCappedAfterTheBarIsPlaced()
+    public void EnergyOverAHundredIsCappedAndTheBarStopsAtItsTop()
     {
         var you = Level();
         you.currentEnergy = 110;
         Run("");
         Assert.Equal(100, you.currentEnergy);
-        Assert.Equal(90 * 1.1f + 52, Find<RectTransform>("EnergyBar").anchoredPosition.y, 3);
+        Assert.Equal(90 + 52, Find<RectTransform>("EnergyBar").anchoredPosition.y, 3);
     }
 
     [Fact]

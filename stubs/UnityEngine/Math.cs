@@ -68,6 +68,7 @@ namespace UnityEngine
         public const float Deg2Rad = (float)(Math.PI / 180);
         public static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        public static float Min(float a, float b) => a < b ? a : b;
 
         // The smooth curve 3t² - 2t³ over a clamped t, so t >= 1 gives exactly to.
         public static float SmoothStep(float from, float to, float t)
