@@ -48,6 +48,13 @@ public class entity : MonoBehaviour
 
     }
 
+    private void OnEnable()
+    {
+        // player.Update shows the companion again each time energy runs out, so its fade-in starts
+        // from then, not from Start.
+        startTime = Time.time;
+    }
+
     // Update is called once per frame
     void Update()
     {

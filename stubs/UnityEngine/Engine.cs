@@ -170,15 +170,19 @@ namespace UnityEngine
             foreach (var b in g.GetComponents<MonoBehaviour>()) Call(b, message, argument);
         }
 
-        /// <summary>Awake, once, for each behaviour of an active object in a scene.</summary>
+        /// <summary>Awake, once, then OnEnable, for each behaviour of an object that became active in a scene.</summary>
         internal static void Awaken(GameObject root)
         {
             if (building || !root.activeInHierarchy) return;
             foreach (var g in root.Tree().Where(g => g.activeInHierarchy))
-                foreach (var b in g.GetComponents<MonoBehaviour>().Where(b => !b.awoken))
+                foreach (var b in g.GetComponents<MonoBehaviour>())
                 {
-                    b.awoken = true;
-                    Call(b, "Awake");
+                    if (!b.awoken)
+                    {
+                        b.awoken = true;
+                        Call(b, "Awake");
+                    }
+                    Call(b, "OnEnable");
                 }
         }
 

@@ -72,8 +72,9 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            bool was = active;
             active = value;
-            if (value) Engine.Awaken(this);
+            if (value && !was) Engine.Awaken(this);
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
