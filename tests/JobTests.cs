@@ -75,7 +75,7 @@ public class JobTests
     }
 
     [Fact]
-    public void AScenarioWithFewerThanTenThoughtsShowsThemAllAndTheLevelRuns()
+    public async Task AScenarioWithFewerThanTenThoughtsShowsThemAllAndTheLevelRuns()
     {
         Scenes.Start();
         foreach (var scenario in Find<ThoughtHolder>("GameManager").L_Scenarios)
@@ -83,7 +83,7 @@ public class JobTests
             scenario.L_PositiveHolder.RemoveRange(2, 4);
             scenario.L_NegativeHolder.RemoveRange(2, 4);
         }
-        Assert.True(Task.Run(() => Run("click MenuManager.playGame", "wait 1")).Wait(TimeSpan.FromSeconds(10)));
+        await Task.Run(() => Run("click MenuManager.playGame", "wait 1")).WaitAsync(TimeSpan.FromSeconds(10));
         Assert.Equal(4, Letters().Length);
     }
 
