@@ -103,14 +103,14 @@ namespace UnityEngine
             // Physics steps of fixedDeltaTime, as many as the scaled time has reached: FixedUpdate, then contacts.
             for (physicsDue += Time.deltaTime; physicsDue >= Time.fixedDeltaTime; physicsDue -= Time.fixedDeltaTime)
             {
-                foreach (var b in Behaviours()) if (b.started && Live(b)) Call(b, "FixedUpdate");
+                CallStarted("FixedUpdate");
                 SendContacts();
             }
             during?.Invoke();
-            foreach (var b in Behaviours()) if (b.started && Live(b)) Call(b, "Update");
+            CallStarted("Update");
             foreach (var r in routines.ToList()) if (!r.done && Time.time >= r.until) Step(r);
             routines.RemoveAll(r => r.done);
-            foreach (var b in Behaviours()) if (b.started && Live(b)) Call(b, "LateUpdate");
+            CallStarted("LateUpdate");
             foreach (var g in doomed.ToList()) g.Kill();
             doomed.Clear();
             if (pendingScene != null)
@@ -119,6 +119,11 @@ namespace UnityEngine
                 pendingScene = null;
                 Load(next);
             }
+        }
+
+        static void CallStarted(string method)
+        {
+            foreach (var b in Behaviours()) if (b.started && Live(b)) Call(b, method);
         }
 
         static bool Live(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
