@@ -49,9 +49,9 @@ public class chunk : MonoBehaviour
     {
 
         // All slots start hidden; only the ones picked below are shown.
-        foreach (GameObject speechBubble in letters)
+        foreach (GameObject letter in letters)
         {
-            speechBubble.SetActive(false);
+            letter.SetActive(false);
         }
 
 
@@ -65,13 +65,13 @@ public class chunk : MonoBehaviour
 
 
            
-            foreach (GameObject speechBubble in letters)
+            foreach (GameObject letter in letters)
             {
                 // Gives 0 to 99, so "> 50" passes on 51 to 99, 49 times in 100, per slot per pass.
                 int chanceToSpawn = UnityEngine.Random.Range(0, 100);
 
 
-                if (chanceToSpawn > 50 && !speechBubble.activeSelf)
+                if (chanceToSpawn > 50 && !letter.activeSelf)
                 {
 
                     // nLetters is shared by every chunk, so the whole level holds at most 10
@@ -79,7 +79,7 @@ public class chunk : MonoBehaviour
                     if (manager.GetComponent<GameManager>().nLetters < 10)
                     {
                         int chanceNegativeOrPositive = UnityEngine.Random.Range(0, 100);
-                        int randomNegativeBehaviour = 0;
+                        int randomNegative = 0;
                         Debug.Log("in the while");
 
                         // Negative needs the roll and a negative left; otherwise it falls through
@@ -87,22 +87,22 @@ public class chunk : MonoBehaviour
                         if (chanceNegativeOrPositive > 50 && manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.Count > 0)
                         {
 
-                            speechBubble.SetActive(true);
+                            letter.SetActive(true);
 
 
-                            speechBubble.GetComponent<Thought>().positive = false;
-                            randomNegativeBehaviour = Random.Range(0, manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.Count);
-                            speechBubble.GetComponent<Thought>().thoughtText = manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegativeBehaviour].negativeThought;
+                            letter.GetComponent<Thought>().positive = false;
+                            randomNegative = Random.Range(0, manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.Count);
+                            letter.GetComponent<Thought>().thoughtText = manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegative].negativeThought;
 
-                            for (int j = 0; j <manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegativeBehaviour].L_NegativeBehaviours.Count; j++)
+                            for (int j = 0; j <manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegative].L_NegativeBehaviours.Count; j++)
                             {
 
-                                speechBubble.GetComponent<Thought>().choices.Add(manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegativeBehaviour].L_NegativeBehaviours[j].behaviour);
+                                letter.GetComponent<Thought>().choices.Add(manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder[randomNegative].L_NegativeBehaviours[j].behaviour);
                             }
 
                             // Removing the used thought keeps it from appearing twice in one
                             // level.
-                            manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.RemoveAt(randomNegativeBehaviour);
+                            manager.GetComponent<GameManager>().chosenScenario.L_NegativeHolder.RemoveAt(randomNegative);
                             manager.GetComponent<GameManager>().nLetters += 1;
                             i++;
                         }
@@ -110,11 +110,11 @@ public class chunk : MonoBehaviour
                         {
                             if (manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder.Count > 0) {
 
-                                speechBubble.SetActive(true);
+                                letter.SetActive(true);
 
-                                speechBubble.GetComponent<Thought>().positive = true;
+                                letter.GetComponent<Thought>().positive = true;
                                 int randomPositive = Random.Range(0, manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder.Count);
-                                speechBubble.GetComponent<Thought>().thoughtText = manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder[randomPositive].positiveThought;
+                                letter.GetComponent<Thought>().thoughtText = manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder[randomPositive].positiveThought;
                                 manager.GetComponent<GameManager>().chosenScenario.L_PositiveHolder.RemoveAt(randomPositive);
                                 manager.GetComponent<GameManager>().nLetters += 1;
                                 i++;
