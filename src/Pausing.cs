@@ -20,7 +20,7 @@ public class Pausing : MonoBehaviour
         Debug.Log("toggle pause");
         _canvas.GetComponent<Canvas>().enabled = !_canvas.GetComponent<Canvas>().enabled;
         // 1 becomes 0; any other time scale becomes 1.
-        Time.timeScale = Time.timeScale == 1 ? Time.timeScale = 0 : Time.timeScale = 1;
+        Time.timeScale = Time.timeScale == 1 ? 0 : 1;
 
     }
 

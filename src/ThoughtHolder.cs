@@ -53,8 +53,6 @@ public class ThoughtHolder : MonoBehaviour {
         // The int overload of Random.Range excludes the upper bound, so the index runs from 0 to
         // Count-1. An empty list makes the next line throw.
         int randomNumber = Random.Range(0, L_Scenarios.Count);
-        Scenario temp = L_Scenarios[randomNumber];
-
-        return temp;
+        return L_Scenarios[randomNumber];
     }
 }
