@@ -62,12 +62,12 @@ public class player : MonoBehaviour
             GM = GameObject.Find("GameManager").GetComponent<GameManager>();
         }
 
-        foreach (GameObject thought in ScenarioText)
+        foreach (GameObject textObject in ScenarioText)
         {
             // Without a GameManager there is no scenario, so the text is left as it is.
             if (GM)
             {
-                thought.transform.GetComponent<Text>().text = GM.chosenScenario.name;
+                textObject.transform.GetComponent<Text>().text = GM.chosenScenario.name;
             }
         }
 
