@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>One test a job of shared/JOBS.md, in its order.</summary>
+/// <summary>One test for each thing the game does.</summary>
 public class JobTests
 {
     [Fact]
