@@ -63,7 +63,9 @@ namespace UnityEngine
             building = true;
             try { builders[name](); }
             finally { building = false; }
-            foreach (var g in objects.Except(before).ToList()) Awaken(g);
+            // Awaken walks each tree, so only the tops of what was made are handed to it.
+            var made = objects.Except(before).ToList();
+            foreach (var g in made.Where(g => !made.Contains(g.transform.parent?.gameObject))) Awaken(g);
             SceneLoaded?.Invoke(name);
         }
 
